@@ -52,9 +52,10 @@ namespace CollectingThing
         public override void Update(GameTime gameTime, Vector2 target)
         {
             Vector2 heading = target - this.Position;
-            // If the target is exactly on Position, heading is zero and Normalize produces NaN,
-            // which then spreads into Position.
-            heading.Normalize();
+            // A target exactly on Position gives a zero heading, which Normalize would turn into
+            // NaN; the enemy then stays where it is.
+            if (heading != Vector2.Zero)
+                heading.Normalize();
             this.Position += heading * _speed;
 
             if (X + (16 * CollectingThing.RenderScale) >= CollectingThing.SCREEN_WIDTH)

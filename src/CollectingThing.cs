@@ -27,6 +27,7 @@ namespace CollectingThing
         public Player player;
         public BigEnemy bigEnemy;
         public List<Coin> coins;
+        bool enemyContact;
 
         public CollectingThing()
         {
@@ -64,6 +65,41 @@ namespace CollectingThing
             bigEnemy.Update(gameTime, player.Position);
             foreach (Coin coin in coins)
                 coin.Update(gameTime, player.Position);
+
+            Rectangle playerBox = player.GetCollisionBox();
+            player._numCoins += coins.RemoveAll(coin => coin.GetCollisionBox().Intersects(playerBox));
+
+            // The flash lasts one Draw, so it is set on every frame of a contact; health goes
+            // once a contact, when it begins.
+            bool contact = bigEnemy.GetCollisionBox().Intersects(playerBox);
+            if (contact)
+            {
+                player.hit = true;
+                if (!enemyContact)
+                    player._health--;
+            }
+            enemyContact = contact;
+
+            if (player.GetAttackCollisionBox().Intersects(bigEnemy.GetCollisionBox()))
+            {
+                bigEnemy.hit = true;
+                bigEnemy._numCoins--;
+                Coin coin = new Coin();
+                coin.Initialize();
+                coin.Spawn();
+                coins.Add(coin);
+
+                if (bigEnemy._numCoins == 0)
+                {
+                    bigEnemy = new BigEnemy();
+                    bigEnemy.Initialize();
+                    bigEnemy.Spawn(player.Position);
+                }
+            }
+
+            Window.Title = "Coins: " + player._numCoins + "  Health: " + player._health;
+            if (player._health <= 0)
+                Exit();
 
             base.Update(gameTime);
         }

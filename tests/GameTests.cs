@@ -77,5 +77,65 @@ namespace CollectingThing.Tests
             FramesUntil(() => game.player.slashTime != first);
             Assert.True(game.player.slashTime - first >= 150.0);
         }
+    
+        [Fact]
+        public void ACoinThatTouchesThePlayerIsCollectedAndCounted()
+        {
+            game.bigEnemy.Position = Vector2.Zero;
+            foreach (Coin coin in game.coins)
+                coin.Position = new Vector2(600, 0);
+            game.coins[0].Position = game.player.Position + new Vector2(4, 4);
+            Frames(1);
+            Assert.Equal(4, game.coins.Count);
+            Assert.Equal(1, game.player._numCoins);
+            Assert.Equal("Coins: 1  Health: 10", game.Window.Title);
+        }
+
+        [Fact]
+        public void TheEnemysTouchCostsOneHealthAContactAndTheLastEndsTheGame()
+        {
+            bool exited = false;
+            game.Exiting += (sender, args) => exited = true;
+            game.bigEnemy.Position = game.player.Position + new Vector2(4, 4);
+            Frames(5);
+            Assert.Equal(9, game.player._health);
+
+            game.bigEnemy.Position = Vector2.Zero;
+            Frames(1);
+            game.player._health = 1;
+            game.bigEnemy.Position = game.player.Position + new Vector2(4, 4);
+            Frames(1);
+            Assert.Equal(0, game.player._health);
+            Assert.True(exited);
+        }
+
+        [Fact]
+        public void ASlashThatHitsTheEnemyReleasesACoinAndItsLastCoinReplacesIt()
+        {
+            BigEnemy enemy = game.bigEnemy;
+            enemy.Position = game.player.Position + new Vector2(-8, -40);
+            game.player.slashTime = -150;
+            keys.Add(Keys.Space);
+            game.coins.Clear();
+            Frames(1);
+            Assert.Equal(19, enemy._numCoins);
+            Assert.Equal(1, game.coins.Count + game.player._numCoins);
+
+            enemy._numCoins = 1;
+            game.player.slashTime = -150;
+            Frames(2);
+            Assert.NotSame(enemy, game.bigEnemy);
+            Assert.Equal(2, game.coins.Count + game.player._numCoins);
+            Assert.True(Vector2.Distance(game.bigEnemy.Position, game.player.Position) >= 64 * CollectingThing.RenderScale);
+        }
+
+        [Fact]
+        public void TheEnemyChasingAPlayerInTheCornerKeepsARealPosition()
+        {
+            game.player.Position = Vector2.Zero;
+            game.bigEnemy.Position = Vector2.Zero;
+            Frames(2);
+            Assert.Equal(Vector2.Zero, game.bigEnemy.Position);
+        }
     }
 }
