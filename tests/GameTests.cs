@@ -77,7 +77,7 @@ namespace CollectingThing.Tests
             FramesUntil(() => game.player.slashTime != first);
             Assert.True(game.player.slashTime - first >= 150.0);
         }
-    
+
         [Fact]
         public void ACoinThatTouchesThePlayerIsCollectedAndCounted()
         {
