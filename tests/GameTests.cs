@@ -22,6 +22,8 @@ namespace CollectingThing.Tests
         public GameTests()
         {
             keys.Clear();
+            // A fixed seed keeps the five coins of the start away from the player.
+            Coin.rand = new Random(1);
             game.IsFixedTimeStep = false;
             game.RunOneFrame();
         }
