@@ -42,8 +42,10 @@ namespace CollectingThing
         public override void Update(GameTime gameTime, Vector2 target)
         {
             Vector2 heading = target - this.Position;
-            // A target equal to Position makes heading NaN.
-            heading.Normalize();
+            // A target equal to Position gives a zero heading, which Normalize would turn into
+            // NaN; the coin then stays where it is.
+            if (heading != Vector2.Zero)
+                heading.Normalize();
             this.Position += heading * _speed;
         }
         

@@ -91,6 +91,10 @@ namespace CollectingThing.Tests
             Assert.Equal(4, game.coins.Count);
             Assert.Equal(1, game.player._numCoins);
             Assert.Equal("Coins: 1  Health: 10", game.Window.Title);
+
+            game.coins[0].Position = game.player.Position;
+            Frames(1);
+            Assert.Equal(2, game.player._numCoins);
         }
 
         [Fact]
