@@ -163,7 +163,7 @@ namespace CollectingThing
             }
             _sprite.Colorize();
 
-            spriteBatch.Draw(_sprite.Texture, new Vector2(_position.X, _position.Y), _sprite.GetBoundingBox(), _sprite.Tint, 0, Vector2.Zero, CollectingThing.RenderScale, SpriteEffects.None, 0);
+            spriteBatch.Draw(_sprite.Texture, _position, _sprite.GetBoundingBox(), _sprite.Tint, 0, Vector2.Zero, CollectingThing.RenderScale, SpriteEffects.None, 0);
 
             if (_attacking)
             {
