@@ -36,7 +36,7 @@ namespace CollectingThing
         
         public void Spawn(Vector2 pos)
         {
-            Vector2 newPos;
+            Vector2 offset;
 
             // Random positions are drawn again until the enemy is at least 64 * RenderScale from
             // pos. There is no limit on retries.
@@ -44,9 +44,9 @@ namespace CollectingThing
             {
                 _position.X = rand.Next(0, 490);
                 _position.Y = rand.Next(0, 360);
-                newPos = Position - pos;
+                offset = Position - pos;
             }
-            while (newPos.Length() < 64 * CollectingThing.RenderScale);
+            while (offset.Length() < 64 * CollectingThing.RenderScale);
         }
         
         public override void Update(GameTime gameTime, Vector2 target)
