@@ -78,13 +78,12 @@ namespace CollectingThing
                 X += _speed;
                 _facing = Facing.Right;
             }
-            // A held Space key swings only once. The frame after a swing starts, _attacking is
-            // already true, so the else branch clears it. A swing therefore lasts a single Update,
-            // and the key has to be released before it can swing again.
+            // A swing lasts a single Update: the frame after it starts, _attacking is already
+            // true, so the else branch clears it. A held Space key then swings again as soon as
+            // the 150 ms below have passed.
             if (_keyboardState.IsKeyDown(Keys.Space) && _attacking == false)
             {
-                // After that, swings must also be at least 150 ms apart, measured from the time of
-                // the last swing.
+                // Swings must be at least 150 ms apart, measured from the time of the last swing.
                 if (gameTime.TotalGameTime.TotalMilliseconds - slashTime >= 150.0)
                 {
                     _attacking = true;
